@@ -104,14 +104,14 @@ public static class Scene {
 		Console.WriteLine($"next step {NextStep(character)}");
 		string line;
 		while (ClimbHeavens._gameState != 1 && (line = Console.ReadLine()) != null) {
-			switch (line.Trim()) {
+			switch (line = line.Trim()) {
 				case "l": case "r":
-					Host.touches.Add(new Vector2(Screen.width * (line.Trim() == "l" ? 0.25f : 0.75f), Screen.height / 2f));
+					Host.touches.Add(new Vector2(Screen.width * (line == "l" ? 0.25f : 0.75f), Screen.height / 2f));
 					Host.Step();
 					Host.touches.Clear();
 					break;
 				case "kl": case "kr":
-					Host.keys.Add(line.Trim() == "kl" ? KeyCode.LeftArrow : KeyCode.RightArrow);
+					Host.keys.Add(line == "kl" ? KeyCode.LeftArrow : KeyCode.RightArrow);
 					character.onTap2();
 					Host.Step();
 					Host.keys.Clear();

@@ -74,9 +74,10 @@ namespace UnityEngine {
 
 		// .mat files are materials, anything else a texture; each file gives the same instance each time.
 		static Object Asset(string file) {
-			if (!loaded.TryGetValue(file, out var asset))
+			if (!loaded.TryGetValue(file, out var asset)) {
 				loaded[file] = asset = Path.GetExtension(file) == ".mat" ? new Material() : new Texture2D();
-			asset.name = Path.GetFileNameWithoutExtension(file);
+				asset.name = Path.GetFileNameWithoutExtension(file);
+			}
 			return asset;
 		}
 	}

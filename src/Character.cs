@@ -56,7 +56,6 @@ public class Character : MonoBehaviour
 	private GameObject BgMask_r;
 	private GameObject BgMask_l;
 	private GameObject  WrongTapT;
-	private GameObject  obsObjTmp;
 
 	private int flag = 0;
 	private int flagZ;
@@ -79,13 +78,11 @@ public class Character : MonoBehaviour
 		}
 
 		for (int i=0; i < 15; i++) {
-			obsObjTmp = ClimbHeavens._obsObj0.Spawn (new Vector3 (10+i, -3, 1), Quaternion.identity);
-			obsObjTmp.Recycle ();
+			ClimbHeavens._obsObj0.Spawn (new Vector3 (10+i, -3, 1), Quaternion.identity).Recycle ();
 		}
 
 		for (int i=0; i < 5; i++) {
-			obsObjTmp = _dimond.Spawn (new Vector3 (10+i, -4, 1), Quaternion.identity);
-			obsObjTmp.Recycle ();
+			_dimond.Spawn (new Vector3 (10+i, -4, 1), Quaternion.identity).Recycle ();
 		}
 
 		touchingScreen =false;  					

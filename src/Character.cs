@@ -389,7 +389,7 @@ public class Character : MonoBehaviour
 				
 			particle.SetActive(true);
 			particle.transform.SetPositionAndRotation(platform.transform.position,Quaternion.identity);
-			Tweener t=transform.gameObject.transform.DOScale (0, 0.1f);
+			Tweener t=transform.DOScale (0, 0.1f);
 			t.OnComplete(()=>{gameOver ();});
 			
 		}
